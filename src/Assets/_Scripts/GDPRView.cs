@@ -1,6 +1,8 @@
 using UnityEngine;
 using UnityEngine.UI;
 
+using DigIt;
+
 public class GDPRView : ViewScript
 {
 	public static GDPRView instance;

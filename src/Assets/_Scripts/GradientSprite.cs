@@ -1,5 +1,7 @@
 using UnityEngine;
 
+using DigIt;
+
 public class GradientSprite : MonoBehaviour
 {
 	public static GradientSprite instance;

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
+using DigIt;
+
 public class LevelCompleteView : ViewScript
 {	
 	public static LevelCompleteView instance;

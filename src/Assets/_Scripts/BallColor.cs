@@ -1,0 +1,7 @@
+public enum BallColor
+{
+	White,
+	Red,
+	Blue,
+	Green,
+}

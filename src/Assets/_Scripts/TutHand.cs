@@ -1,0 +1,7 @@
+public enum TutHand
+{
+	Off,
+	Tap,
+	Swipe,
+	Dig,
+}
