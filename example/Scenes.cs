@@ -132,7 +132,7 @@ public static class Scenes
 			gameObject.AddComponent<MeshRenderer>();
 			typeof(T).GetField(part).SetValue(prefab, gameObject);
 		}
-		Host.Remove(prefab.gameObject);
+		Host.Remove(prefab.gameObject, false);
 		return prefab;
 	}
 }

@@ -13,8 +13,18 @@ namespace UnityEngine
 	public class Object
 	{
 		string _name;
+		internal bool destroyed;
 
 		public virtual string name { get => _name; set => _name = value; }
+
+		// A destroyed object equals null, as in Unity
+		public static bool operator ==(Object a, Object b) => a is null || a.destroyed ? b is null || b.destroyed : ReferenceEquals(a, b);
+
+		public static bool operator !=(Object a, Object b) => !(a == b);
+
+		public override bool Equals(object other) => base.Equals(other);
+
+		public override int GetHashCode() => base.GetHashCode();
 
 		public static T Instantiate<T>(T original) where T : Object => Host.Instantiate(original);
 
