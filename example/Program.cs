@@ -48,13 +48,18 @@ public static class Program
 		Component component = Host.objects.SelectMany(o => o.GetComponents<Component>()).First(c => c.GetType().Name == target[0]);
 		Type type = component.GetType();
 		string[] args = words.Skip(1).ToArray();
-		MethodInfo method = type.GetMethods().FirstOrDefault(m => m.Name == target[1] && m.GetParameters().Length == args.Length);
+		MethodInfo method = type.GetMethods().FirstOrDefault(m => m.Name == target[1] && args.Length <= m.GetParameters().Length
+			&& m.GetParameters().Count(p => !p.IsOptional) <= args.Length);
 
 		if (method != null)
 		{
-			method.Invoke(component, method.GetParameters().Select((p, i) => typeof(UnityEngine.Object).IsAssignableFrom(p.ParameterType)
-				? Member(component, args[i])
+			object result = method.Invoke(component, method.GetParameters().Select((p, i) => i >= args.Length ? p.DefaultValue
+				: typeof(UnityEngine.Object).IsAssignableFrom(p.ParameterType) ? Member(component, args[i])
 				: Convert.ChangeType(args[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray());
+			if (method.ReturnType != typeof(void))
+			{
+				Console.WriteLine(words[0] + ": " + Show(result));
+			}
 		}
 		else if (args.Length > 0)
 		{
@@ -92,7 +97,9 @@ public static class Program
 		case Slider slider:
 			return slider.value.ToString(CultureInfo.InvariantCulture);
 		case Image image:
-			return image.color + " " + image.sprite;
+			return image.color + " " + image.sprite + " " + Show(image.gameObject);
+		case Button button:
+			return Show(button.image);
 		case Renderer renderer:
 			return renderer.ToString();
 		case Component component:
