@@ -26,7 +26,6 @@ public static class Scenes
 		gradient.AddComponent<GradientSprite>();
 
 		new GameObject("Canvas").AddComponent<Canvas>().gameObject.AddComponent<UIManager>();
-		Add<LocalizationManager>();
 
 		GameManager game = new GameObject("GameManager").AddComponent<GameManager>();
 		game.themePack = new ThemePack { themeList = new List<Theme> { NewTheme("Desert", 0.95f, 0.6f), NewTheme("Glacier", 0.6f, 0.95f) } };
@@ -49,6 +48,7 @@ public static class Scenes
 		LocalizedText playText = Add<Text>("PlayText").gameObject.AddComponent<LocalizedText>();
 		playText.key = "play";
 		playText.defaultEnglish = "Play";
+		Add<LocalizationManager>();
 	}
 
 	static void BuildLevelPicker()

@@ -1,5 +1,6 @@
 // Stand-in for Unity's networking (WWWForm, UnityEngine.Networking.UnityWebRequest), posting over HttpClient.
-// The request is sent when SendWebRequest is called and is done when it returns.
+// The request is sent when SendWebRequest is called and is done when it returns, so a completed handler runs when
+// it is added, as Unity runs one added after completion.
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
@@ -15,6 +16,11 @@ namespace UnityEngine
 		public void AddField(string fieldName, string value) => fields.Add(Uri.EscapeDataString(fieldName) + "=" + Uri.EscapeDataString(value ?? ""));
 
 		public byte[] data => Encoding.UTF8.GetBytes(string.Join("&", fields));
+	}
+
+	public class AsyncOperation
+	{
+		public event Action<AsyncOperation> completed { add => value(this); remove { } }
 	}
 }
 
@@ -32,7 +38,7 @@ namespace UnityEngine.Networking
 
 		public static UnityWebRequest Post(string uri, WWWForm formData) => new UnityWebRequest { url = uri, data = formData.data };
 
-		public void SendWebRequest()
+		public AsyncOperation SendWebRequest()
 		{
 			Console.WriteLine("[UnityWebRequest] POST " + url + " " + Encoding.UTF8.GetString(data));
 			try
@@ -47,6 +53,7 @@ namespace UnityEngine.Networking
 			{
 				error = e.GetBaseException().Message;
 			}
+			return new AsyncOperation();
 		}
 	}
 }

@@ -220,10 +220,19 @@ namespace UnityEngine
 
 	public class Canvas : Component { public float scaleFactor = 1; }
 
+	// Script execution order: lower runs first
+	public class DefaultExecutionOrder : Attribute
+	{
+		public int order;
+
+		public DefaultExecutionOrder(int order) => this.order = order;
+	}
+
 	public class CanvasGroup : Component
 	{
 		public float alpha = 1;
 		public bool interactable = true;
+		public bool blocksRaycasts = true;
 	}
 
 	public class Renderer : Component
@@ -326,7 +335,7 @@ namespace UnityEngine
 		public static void Log(object message) => Console.WriteLine(message);
 	}
 
-	public enum SystemLanguage { Chinese, English, French, German, Italian, Japanese, Korean, Portuguese, Russian, Spanish, Swedish, Unknown }
+	public enum SystemLanguage { Chinese, ChineseSimplified, ChineseTraditional, English, French, German, Italian, Japanese, Korean, Portuguese, Russian, Spanish, Swedish, Unknown }
 
 	public static class Application
 	{
@@ -337,8 +346,17 @@ namespace UnityEngine
 		// The folder that DIGIT_DATA names, else DigIt in the temporary folder
 		public static string persistentDataPath => Directory.CreateDirectory(Environment.GetEnvironmentVariable("DIGIT_DATA") ?? Path.Combine(Path.GetTempPath(), "DigIt")).FullName;
 
-		// The language of the current UI culture ("German (Germany)" -> German)
-		public static SystemLanguage systemLanguage => Enum.TryParse(CultureInfo.CurrentUICulture.EnglishName.Split(' ')[0], out SystemLanguage language) ? language : SystemLanguage.Unknown;
+		// The language of the current UI culture ("German (Germany)" -> German); Chinese by its script, as devices
+		// report it ("zh-CN" -> "Chinese (Simplified)" -> ChineseSimplified)
+		public static SystemLanguage systemLanguage
+		{
+			get
+			{
+				CultureInfo culture = CultureInfo.CurrentUICulture;
+				string name = culture.Name.StartsWith("zh-") ? (culture.Parent.Name == "zh" ? culture : culture.Parent).EnglishName.Replace(" (", "").TrimEnd(')') : culture.EnglishName.Split(' ')[0];
+				return Enum.TryParse(name, out SystemLanguage language) ? language : SystemLanguage.Unknown;
+			}
+		}
 
 		public static void OpenURL(string url) => Console.WriteLine("[Unity] OpenURL " + url);
 	}

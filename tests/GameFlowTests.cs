@@ -161,5 +161,9 @@ public class GameFlowTests : GameTest
 		}
 		Assert.Equal("Glacier", LevelCompleteView.instance.stageTitle.text);
 		Assert.Equal(1, DB.GetLevelStats(4).unlocked);
+
+		// With the interface off the continue button stays; after the last level it starts the first
+		Do("AdminSettingsView.UIButtonTapped", "GameManager.LevelCompleted", "wait 1.5", "GameManager.ContinueButtonTapped");
+		Assert.Equal("Level 1", GameView.instance.levelPlate.levelLabel.text);
 	}
 }

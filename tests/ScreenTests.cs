@@ -46,8 +46,10 @@ public class ScreenTests : GameTest
 		Assert.Contains("SetInterstitialAdsDisplayConditions 60 60 5", VoodooSauce.events);
 	}
 
-	[Fact]
-	public void GDPRIsAskedInTheEUUntilAccepted()
+	[Theory]
+	[InlineData("OK", 1)]
+	[InlineData("Decline", 2)]
+	public void GDPRIsAskedInTheEUUntilAnswered(string button, int gdpr)
 	{
 		CultureInfo.CurrentCulture = new CultureInfo("fr-FR");
 		Load();
@@ -55,8 +57,8 @@ public class ScreenTests : GameTest
 		Do("GDPRView.TOSButtonTapped");
 		Assert.Contains("OpenURL http://localhost:8377/tos.html?language=en", output.ToString());
 		Assert.True(GDPRView.instance.declineButton.activeSelf);
-		Do("GDPRView.OKButtonTapped");
-		Assert.Equal(0, GDPRView.instance.GetComponent<CanvasGroup>().alpha);
+		Do("GDPRView." + button + "ButtonTapped");
+		Assert.Equal((0, gdpr), (GDPRView.instance.GetComponent<CanvasGroup>().alpha, PlayerPrefs.GetInt("GDPR")));
 
 		Load();
 		Assert.Equal(0, GDPRView.instance.GetComponent<CanvasGroup>().alpha);
@@ -84,6 +86,10 @@ public class ScreenTests : GameTest
 
 		Do("LocalizationManager.RestartAppWithLanguage fr");
 		Assert.Equal(("fr", 0), (PlayerPrefs.GetString("language_test"), PlayerPrefs.GetInt("GDPR", 1)));
+
+		CultureInfo.CurrentUICulture = new CultureInfo("zh-CN");
+		Load();
+		Assert.Equal("zh", LocalizationManager.instance.language);
 	}
 
 	[Fact]

@@ -46,9 +46,10 @@ public class GDPRView : ViewScript
 		declineButton.SetActive(true);
 	}
 
+	// Declined: not asked again, and kept apart from consent (1)
 	public void DeclineButtonTapped() 
 	{
-		PlayerPrefs.SetInt("GDPR", 1);
+		PlayerPrefs.SetInt("GDPR", 2);
 		Hide();
 	}
 

@@ -131,11 +131,12 @@ namespace DigIt
 			GameView.instance.RefreshSkipButton();
 		}
 
+		// The next level in the list; after the last, the first
 		public void ContinueButtonTapped()
 		{
 			int index = localDB.levels.FindIndex(level => level.level_id == playerData.level_id);
 
-			StartLevel(localDB.levels[index + 1].level_id);
+			StartLevel(localDB.levels[(index + 1) % localDB.levels.Count].level_id);
 		}
 
 		public void SkipLevel()

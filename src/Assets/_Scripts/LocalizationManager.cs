@@ -2,6 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 
+// Its Start sets the language, which the other scripts' Start read
+[DefaultExecutionOrder(-1)]
 public class LocalizationManager : MonoBehaviour
 {
 	public static LocalizationManager instance;
@@ -54,6 +56,8 @@ public class LocalizationManager : MonoBehaviour
 			language = "sv";
 			break;
 		case SystemLanguage.Chinese:
+		case SystemLanguage.ChineseSimplified:
+		case SystemLanguage.ChineseTraditional:
 			language = "zh";
 			break;
 		}

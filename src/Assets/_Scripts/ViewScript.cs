@@ -25,5 +25,6 @@ public class ViewScript : MonoBehaviour
 	{
 		canvasGroup.alpha = visible ? 1 : 0;
 		canvasGroup.interactable = visible;
+		canvasGroup.blocksRaycasts = visible;
 	}
 }
